@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class AdButton : MonoBehaviour {
+
+	public string iOSAdress;
+	public string androidAdress;
+
+	public void CallURL()
+	{
+		Application.OpenURL(androidAdress);
+	}
+}
