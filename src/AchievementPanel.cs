@@ -43,6 +43,8 @@ public class AchievementPanel : MonoBehaviour {
         int currentIndex = 0;
         foreach(Achievement ach in AchievementManager.Instance.Achievements)
         {
+            if(ach.Secret)
+                continue;
             if(ach.Earned)
             {
                 items[currentIndex].transform.FindChild("CheckBox").GetComponent<PackedSprite>().PlayAnim(0);
