@@ -35,10 +35,10 @@ public static class Commands
 				Drag(float.Parse(argument, CultureInfo.InvariantCulture));
 				break;
 			case "tap":
-				GameObject button = Host.Objects.FirstOrDefault(go => go.active && go.name == argument && go.GetComponent<UIButton>());
+				UIButton button = OnScreen<UIButton>(argument);
 				if (!button)
 					return "No button " + argument + " on the screen\n";
-				button.GetComponent<UIButton>().Tap();
+				button.Tap();
 				break;
 			case "open":
 				GameObject shown = Host.Objects.FirstOrDefault(go => go.name == argument);
@@ -57,10 +57,10 @@ public static class Commands
 					Host.Type(field, text);
 				else
 				{
-					GameObject typedInto = Host.Objects.FirstOrDefault(go => go.active && go.name == parts[0] && go.GetComponent<SpriteText>());
+					SpriteText typedInto = OnScreen<SpriteText>(parts[0]);
 					if (!typedInto)
 						return "No field " + parts[0] + " on the screen\n";
-					typedInto.GetComponent<SpriteText>().Text = text;
+					typedInto.Text = text;
 				}
 				break;
 			case "suspend":
@@ -73,6 +73,13 @@ public static class Commands
 		}
 		Host.Frame();
 		return null;
+	}
+
+	// The component of the active object of that name.
+	static T OnScreen<T>(string name) where T : Component
+	{
+		GameObject go = Host.Objects.FirstOrDefault(o => o.active && o.name == name && o.GetComponent<T>());
+		return go ? go.GetComponent<T>() : null;
 	}
 
 	// The finger goes down, moves by the pixels over a quarter of a second, and lifts.
