@@ -44,7 +44,6 @@ namespace UnityEngine
 		/// The texts that the last OnGUI pass drew: buttons in brackets, text fields as "#n text".
 		/// </summary>
 		public static List<string> GuiTexts { get; private set; } = new List<string>();
-		public static readonly List<string> Errors = new List<string>();
 		public static bool Quitting { get; private set; }
 
 		/// <summary>
@@ -233,7 +232,6 @@ namespace UnityEngine
 				End(go);
 			routines.Clear();
 			touching.Clear();
-			Errors.Clear();
 			pendingLevel = -1;
 			Quitting = false;
 			Time.timeScale = 1;
@@ -553,9 +551,7 @@ namespace UnityEngine
 
 		static void Report(Exception e)
 		{
-			string text = e.GetType().Name + ": " + e.Message + " (" + e.StackTrace.Split('\n')[0].Trim() + ")";
-			Errors.Add(text);
-			Console.WriteLine(text);
+			Console.WriteLine(e.GetType().Name + ": " + e.Message + " (" + e.StackTrace.Split('\n')[0].Trim() + ")");
 		}
 	}
 }
