@@ -53,7 +53,7 @@ public class RunTests
 		Assert.False(Play.Find("SheepNormal").active);
 		Assert.False(gm.GameStart);
 		Play.Run("wait 2");
-		Assert.Equal(new Vector3(0, 4, 0), Play.Player.position - new Vector3(0, Play.Player.position.y - 4, 0));
+		Assert.Equal(new[] { 0f, 0f }, new[] { Play.Player.position.x, Play.Player.position.z });
 		Assert.Equal(1000, DayNightManager.Instance.sunParent.position.x);
 		Assert.True(Play.Find("SheepNormal").active);
 		Assert.False(gm.GameStart);
