@@ -53,7 +53,7 @@ public static class Commands
 				string[] parts = argument.Split(new[] { ' ' }, 2);
 				string text = parts.Length > 1 ? parts[1] : "";
 				int field;
-				if (int.TryParse(parts[0], out field))
+				if (int.TryParse(parts[0].TrimStart('#'), out field))
 					Host.Type(field, text);
 				else
 				{

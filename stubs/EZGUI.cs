@@ -27,8 +27,6 @@ public class UIButton : MonoBehaviour
 	public enum CONTROL_STATE
 	{
 		NORMAL,
-		OVER,
-		ACTIVE,
 		DISABLED
 	}
 

@@ -1,9 +1,11 @@
 /*
  * Stand-in for the online highscore service and its binding, not the service: the players and
- * their scores are kept in memory on this machine, each score with its mode and its date. A rank
- * query answers the player's best record, a top query the first iMaxTOP records, best first;
- * "global" counts every score and "actual" only today's. Each answer goes into sResultPostReturn
- * as records of position;name;score;date;mode joined by ';'.
+ * their scores are kept in memory on this machine for as long as the program runs, across scene
+ * loads, each score with its mode and its date. A player's record is their best score; a rank
+ * query answers the player's record with its place among the players, a top query the first
+ * iMaxTOP players by their records, best first. "global" counts every score and "actual" only
+ * today's. Each answer goes into sResultPostReturn as records of position;name;score;date;mode
+ * joined by ';'.
  */
 using System;
 using System.Collections;
@@ -24,8 +26,15 @@ public class iXHighScoreBinding : MonoBehaviour
 	public int iMaxTOP = 10;
 	public string sResultPostReturn = "";
 
-	readonly List<string> players = new List<string>();
-	readonly List<Record> records = new List<Record>();
+	static readonly List<string> players = new List<string>();
+	static readonly List<Record> records = new List<Record>();
+
+	// A new run of the program starts with a service that holds nothing.
+	public static void Clear()
+	{
+		players.Clear();
+		records.Clear();
+	}
 
 	public IEnumerator postPlayerName(string name, string deviceId, string language, int platform)
 	{
@@ -75,6 +84,7 @@ public class iXHighScoreBinding : MonoBehaviour
 	IEnumerable<Tuple<int, Record>> Ranked(string mode, bool today)
 	{
 		return records.Where(r => r.mode == mode && (!today || r.date.Date == DateTime.Today))
+			.GroupBy(r => r.name, (name, scores) => scores.OrderByDescending(r => r.score).First())
 			.OrderByDescending(r => r.score)
 			.Select((r, i) => Tuple.Create(i + 1, r));
 	}

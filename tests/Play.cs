@@ -14,6 +14,7 @@ static class Play
 	public static void Start(string scene, Action beforeLoad = null)
 	{
 		Host.Reset();
+		iXHighScoreBinding.Clear();
 		Application.persistentDataPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"))).FullName;
 		UnityEngine.Random.seed = 3;
 		Scenes.Register();

@@ -161,7 +161,7 @@ namespace UnityEngine
 			GuiTexts = guiPass;
 			clickedLabel = null;
 			typed.Clear();
-			Input.down = Input.up = false;
+			Input.down = false;
 			Input.keys.Clear();
 			if (pendingLevel >= 0 && Time.frameCount >= loadFrame)
 			{
@@ -183,7 +183,6 @@ namespace UnityEngine
 		public static void Mouse(bool pressed, float x)
 		{
 			Input.down |= pressed && !Input.held;
-			Input.up |= !pressed && Input.held;
 			Input.held = pressed;
 			Input.mousePosition = new Vector3(x, 0, 0);
 		}

@@ -168,9 +168,7 @@ namespace UnityEngine
 			set { gameObject.name = value; }
 		}
 
-		public Renderer renderer { get { return gameObject.renderer; } }
 		public Animation animation { get { return gameObject.animation; } }
-		public Collider collider { get { return gameObject.collider; } }
 		public AudioSource audio { get { return gameObject.audio; } }
 
 		public T GetComponent<T>() where T : Component

@@ -75,14 +75,13 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		internal static bool held, down, up;
+		internal static bool held, down;
 		internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 
 		public static Vector3 mousePosition { get; internal set; }
 
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
 	}
 
