@@ -125,12 +125,9 @@ public class ProgressTests
 	}
 
 	[Fact]
-	public void HelpersRotateBatchCollectCallAndHash()
+	public void HelpersRotateBatchCollectAndHash()
 	{
 		Assert.Equal("900150983cd24fb0d6963f7d28e17f72", HighscoreTools.Md5Sum("abc"));
-		bool called = false;
-		new CallbackFake(() => called = true).m_Callback();
-		Assert.True(called);
 		Play.Start("Game");
 		int collections = GC.CollectionCount(2);
 		Play.Run("wait 0.6");

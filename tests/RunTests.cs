@@ -23,6 +23,9 @@ public class RunTests
 		Assert.Equal(gm.CurrentDistance, gm.BestDistance);
 		Assert.Equal(gm.CurrentDistance + " Meters", Play.Find("DistanceText").GetComponent<SpriteText>().Text);
 		Assert.True(Play.Find("NewHighscore").renderer.enabled);
+		gm.ResetGame();
+		Play.Run("wait 0.1");
+		Assert.False(Play.Find("NewHighscore").renderer.enabled);
 		Assert.False(Play.Find("TutoMove").active);
 		Play.Lift();
 		gm.BasicCoins = 0;
@@ -44,6 +47,7 @@ public class RunTests
 		Play.Player.position = new Vector3(50, -6, 0);
 		Play.Run("wait 0.05");
 		Assert.Equal(0, Play.Player.position.x);
+		Assert.InRange(Play.Find("PlatformGenerator").GetComponentsInChildren<ObjectDestroy>().Min(p => p.transform.position.x), 0, 8);
 		Assert.False(gm.GameStart);
 		Play.Run("wait 0.8");
 		Assert.True(gm.GameStart);
@@ -143,7 +147,7 @@ public class RunTests
 		Play.Place("CoinBag", collector);
 		Assert.Equal(coins + 43, gm.BasicCoins);
 		Assert.Equal(1, Play.Deed("Bag Grabber").currentProgress);
-		Assert.Equal(gm.CoinsThisLife, Play.Deed("Worth it").currentProgress);
+		Assert.Equal(43, Play.Deed("Worth it").currentProgress);
 		GameObject pattern = Play.Place("CoinPattern", collector - new Vector3(0, 1, 0));
 		Collectible[] hidden = pattern.GetComponentsInChildren<Collectible>();
 		Assert.Equal(2, hidden.Length);
@@ -280,21 +284,24 @@ public class RunTests
 		Play.Lift();
 		Play.Movement.gravity = 20;
 		GameMaster gm = Play.Master;
-		gm.JumpBooster = 2;
+		gm.JumpBooster = 3;
 		Play.Run("wait 0.05", "tap CloudButton");
-		Assert.Equal(1, gm.JumpBooster);
+		Assert.Equal(2, gm.JumpBooster);
 		Assert.Equal(20, Play.Movement.velocity.y);
 		Assert.NotNull(Play.Find("CloudVisual(Clone)"));
 		Assert.Equal(1, Play.Deed("Good guy Cloud").currentProgress);
-		Assert.Equal(3.5f, PowerUpsCooldown.Instance.globalCooldownTime);
 		Play.Run("wait 0.05");
 		Assert.Equal(UIButton.CONTROL_STATE.DISABLED, Play.Find("CloudButton").GetComponent<UIButton>().controlState);
 		Play.Run("wait 5.2");
 		Play.Player.position = new Vector3(0, -1, 0);
 		Play.Run("wait 0.05");
-		Assert.Equal(0, gm.JumpBooster);
+		Assert.Equal(1, gm.JumpBooster);
 		Assert.True(Play.Deed("Trust the Cloud").Earned);
 		Assert.True(gm.GameStart);
+		Play.Run("wait 3.4");
+		Assert.Equal(UIButton.CONTROL_STATE.DISABLED, Play.Find("CloudButton").GetComponent<UIButton>().controlState);
+		Play.Run("wait 0.2");
+		Assert.Equal(UIButton.CONTROL_STATE.NORMAL, Play.Find("CloudButton").GetComponent<UIButton>().controlState);
 	}
 
 	[Fact]

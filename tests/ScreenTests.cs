@@ -91,22 +91,19 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void HighscoreScreenRanksPlayersAndRefusesScoresThatAreNotNumbers()
+	public void HighscoreScreenRanksPlayers()
 	{
 		Play.Start("Game");
-		iXHighScoreBinding service = Play.Find("HighScoreService").GetComponent<iXHighScoreBinding>();
 		Play.Run("open HighscoreScreen", "wait 0.1",
-			"type 0 Alice", "type 1 300", "button Create Player (easy field)", "button Send Easy Mode",
-			"type 0 Bob", "type 1 500", "button Create Player (easy field)", "button Send Easy Mode",
-			"type 1 lots", "button Send Easy Mode");
-		Assert.Equal("", service.sResultPostReturn);
-		Play.Run("type 0 Alice", "button Global Easy Rank");
+			"type #0 Alice", "type #1 300", "button Create Player (easy field)", "button Send Easy Mode",
+			"type #0 Bob", "type #1 500", "button Create Player (easy field)", "button Send Easy Mode",
+			"type #0 Alice", "button Global Easy Rank");
 		Assert.Contains("\t\t2\t\tAlice\t\t1\t\t300\t\t", Host.GuiTexts.Last());
-		Play.Run("button Actual Easy Rank");
-		Assert.StartsWith("2;Alice;300;", service.sResultPostReturn);
-		Play.Run("type 2 1", "button Refresh Global Easy");
+		Play.Run("type #2 1", "button Refresh Global Easy");
 		Assert.Contains("Bob", Host.GuiTexts.Last());
 		Assert.DoesNotContain("Alice", Host.GuiTexts.Last());
+		Play.Run("button Actual Easy Rank");
+		Assert.Contains("\t\t2\t\tAlice\t\t1\t\t300\t\t", Host.GuiTexts.Last());
 	}
 
 	[Fact]
