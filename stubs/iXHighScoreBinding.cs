@@ -54,18 +54,18 @@ public class iXHighScoreBinding : MonoBehaviour
 			yield break;
 		}
 		records.Add(new Record { name = name, score = value, date = DateTime.Now, mode = mode });
-		sResultPostReturn = Answer(Ranked(mode, false).Where(r => r.Item2.name == name).Take(1));
+		sResultPostReturn = Rank(name, mode, false);
 	}
 
 	public IEnumerator getGlobalPlayerRank(string name, string mode)
 	{
-		sResultPostReturn = Answer(Ranked(mode, false).Where(r => r.Item2.name == name).Take(1));
+		sResultPostReturn = Rank(name, mode, false);
 		yield break;
 	}
 
 	public IEnumerator getActualPlayerRank(string name, string mode)
 	{
-		sResultPostReturn = Answer(Ranked(mode, true).Where(r => r.Item2.name == name).Take(1));
+		sResultPostReturn = Rank(name, mode, true);
 		yield break;
 	}
 
@@ -81,10 +81,16 @@ public class iXHighScoreBinding : MonoBehaviour
 		yield break;
 	}
 
+	// The player's record with its place, or nothing for a player with no score.
+	string Rank(string name, string mode, bool today)
+	{
+		return Answer(Ranked(mode, today).Where(r => r.Item2.name == name));
+	}
+
 	IEnumerable<Tuple<int, Record>> Ranked(string mode, bool today)
 	{
 		return records.Where(r => r.mode == mode && (!today || r.date.Date == DateTime.Today))
-			.GroupBy(r => r.name, (name, scores) => scores.OrderByDescending(r => r.score).First())
+			.GroupBy(r => r.name, (name, scores) => scores.MaxBy(r => r.score))
 			.OrderByDescending(r => r.score)
 			.Select((r, i) => Tuple.Create(i + 1, r));
 	}

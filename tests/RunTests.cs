@@ -291,7 +291,8 @@ public class RunTests
 		Assert.NotNull(Play.Find("CloudVisual(Clone)"));
 		Assert.Equal(1, Play.Deed("Good guy Cloud").currentProgress);
 		Play.Run("wait 0.05");
-		Assert.Equal(UIButton.CONTROL_STATE.DISABLED, Play.Find("CloudButton").GetComponent<UIButton>().controlState);
+		UIButton cloud = Play.Find("CloudButton").GetComponent<UIButton>();
+		Assert.Equal(UIButton.CONTROL_STATE.DISABLED, cloud.controlState);
 		Play.Run("wait 5.2");
 		Play.Player.position = new Vector3(0, -1, 0);
 		Play.Run("wait 0.05");
@@ -299,9 +300,9 @@ public class RunTests
 		Assert.True(Play.Deed("Trust the Cloud").Earned);
 		Assert.True(gm.GameStart);
 		Play.Run("wait 3.4");
-		Assert.Equal(UIButton.CONTROL_STATE.DISABLED, Play.Find("CloudButton").GetComponent<UIButton>().controlState);
+		Assert.Equal(UIButton.CONTROL_STATE.DISABLED, cloud.controlState);
 		Play.Run("wait 0.2");
-		Assert.Equal(UIButton.CONTROL_STATE.NORMAL, Play.Find("CloudButton").GetComponent<UIButton>().controlState);
+		Assert.Equal(UIButton.CONTROL_STATE.NORMAL, cloud.controlState);
 	}
 
 	[Fact]
