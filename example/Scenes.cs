@@ -385,6 +385,7 @@ public static class Scenes
 		cheats.debugText = Make("DebugText").AddComponent<TextMesh>();
 		AdButton ad = Make("AdButton").AddComponent<AdButton>();
 		ad.androidAdress = "https://ads.example/offer";
+		ad.iOSAdress = "https://ads.example/ios-offer";
 		ad.gameObject.AddComponent<UIButton>().scriptWithMethodToInvoke = ad;
 		ad.GetComponent<UIButton>().methodToInvoke = "CallURL";
 		Make("MeshBatchingFix").AddComponent<MeshBatchingFix>().badMats = new[] { new Material() };
@@ -407,6 +408,7 @@ public static class Scenes
 		PopupMethods menu = MakePopup("MenuPopup", "MenuConfirm:MenuConfirm", "Cancel:Cancel");
 		PopupMethods buy = MakePopup("BuyPopup", "BuyFullVersion:CallURL", "Cancel:Cancel");
 		buy.androidAdress = "https://store.example/full-version";
+		buy.iOSAdress = "https://store.example/ios-full-version";
 		gm.buyPopup = buy.gameObject;
 		gm.objectToDestroyIfPurchased = new[] { buy.transform.Find("BuyFullVersion").gameObject, fullVersion.gameObject, ad.gameObject };
 		PopupMethods name = MakePopup("NamePopup", "OK:NameConfirm", "Cancel:Cancel");

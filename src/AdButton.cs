@@ -7,6 +7,6 @@ public class AdButton : MonoBehaviour {
 
 	public void CallURL()
 	{
-		Application.OpenURL(androidAdress);
+		Application.OpenURL(Application.platform == RuntimePlatform.IPhonePlayer ? iOSAdress : androidAdress);
 	}
 }

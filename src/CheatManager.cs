@@ -45,7 +45,7 @@ public class CheatManager : MonoBehaviour
 			if (GUI.Button(new Rect(410, 60, 100, 25), "Give Jump"))
 				GameMaster.Instance.JumpBooster += 1;
 
-			if (GUI.Button(new Rect(450, 60, 100, 25), "Reset"))
+			if (GUI.Button(new Rect(515, 60, 100, 25), "Reset"))
 				SaveManager.Instance.ResetSave();
 		}
 	}

@@ -178,11 +178,12 @@ public class DayNightManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Forces day immediately with no fade, refills both timers and brings back the day music over
-	/// 0.5 seconds.
+	/// Forces day immediately with no fade, stopping one still running, refills both timers and
+	/// brings back the day music over 0.5 seconds.
 	/// </summary>
 	public void SetDay()
 	{
+		StopAllCoroutines();
 		isDay = true;
 		SetDayColors();
 		tempTimeDay = dayTime;

@@ -45,7 +45,7 @@ public class FacebookAPI : MonoBehaviour
     {
         DontDestroyOnLoad(this);
 
-        // The first instance keeps the static reference; later ones only log an error.
+        // The first instance keeps the static reference; later ones log an error and remove themselves.
         if (mInstance == null)
         {
             mInstance = this;
@@ -53,12 +53,14 @@ public class FacebookAPI : MonoBehaviour
         else
         {
             Debug.LogError("More than one instance of a singleton created.");
+            Destroy(this);
         }
     }
 
 	void OnDestroy()
 	{
-		mInstance = null;
+		if (mInstance == this)
+			mInstance = null;
 	}
 
 	void Update()

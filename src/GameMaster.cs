@@ -61,8 +61,8 @@ public class GameMaster : MonoBehaviour
 	private bool mGameStart;
 	private bool mGameNotStarted;
 	/// <summary>
-	/// Guards KillSheep so a second hit during the death delay does not queue another reset;
-	/// SetGameStart clears it.
+	/// Guards KillSheep so a second hit during the death delay does not queue another reset, and
+	/// keeps a fall in that delay from resetting at once; SetGameStart clears it.
 	/// </summary>
 	private bool sheepDead = false;
 
@@ -363,7 +363,7 @@ public class GameMaster : MonoBehaviour
 			AchievementManager.Instance.SetProgressToAchievement("Trust the Cloud", 1f);
 		}
 		
-		if (playerPrefab.transform.position.y < yPosToDie)
+		if (!sheepDead && playerPrefab.transform.position.y < yPosToDie)
 		{
 			// The reset happens at once here, whereas KillSheep waits two seconds.
 			mGameStart = false;

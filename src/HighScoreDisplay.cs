@@ -107,7 +107,7 @@ public class HighScoreDisplay : MonoBehaviour {
 
 		
 		if(GUI.Button(new Rect(xRef,yRef, widthRef  ,20),"Refresh Global Easy")) {
-			hs.iMaxTOP = int.Parse(stringToEditTOP);
+			int.TryParse(stringToEditTOP, out hs.iMaxTOP);
 			StartCoroutine(hs.getGlobalTOPX("1"));
 		}
 		
@@ -117,7 +117,7 @@ public class HighScoreDisplay : MonoBehaviour {
 
 		
 		if(GUI.Button(new Rect(xRef,yRef+25, widthRef  ,20),"Refesh Actual Easy")) {
-			hs.iMaxTOP = int.Parse(stringToEditTOP);
+			int.TryParse(stringToEditTOP, out hs.iMaxTOP);
 			StartCoroutine(hs.getActualTOPX("1"));
 		}
 		

@@ -14,8 +14,8 @@ public class LoadingScreen : MonoBehaviour
 	
 	IEnumerator Start()
 	{
-		// Random.Range with int arguments excludes the maximum, so rnd is 0 through 6.
-		rnd = Random.Range(0, 7);
+		// Random.Range with int arguments excludes the maximum, so rnd is 0 through 8.
+		rnd = Random.Range(0, 9);
 		
 		SetTipText(rnd);
 		

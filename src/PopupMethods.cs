@@ -14,7 +14,7 @@ public class PopupMethods : MonoBehaviour
     }
     public void CallURL()
     {
-        Application.OpenURL(androidAdress);
+        Application.OpenURL(Application.platform == RuntimePlatform.IPhonePlayer ? iOSAdress : androidAdress);
     }
     public void Cancel()
     {

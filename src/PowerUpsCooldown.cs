@@ -27,6 +27,7 @@ public class PowerUpsCooldown : MonoBehaviour {
 		{
 			globalCooldownTime = 3.5f;
 		}
+		tempTimer = globalCooldownTime;
 		
 		activated = true;
 	}

@@ -13,6 +13,10 @@ public class SaveManager : MonoBehaviour {
         {
             instance = this;
         }
+        else
+        {
+            Destroy(this);
+        }
     }
 
     public static SaveManager Instance
@@ -119,6 +123,8 @@ public class SaveManager : MonoBehaviour {
         GameMaster.Instance.BasicCoins = 0;
         GameMaster.Instance.TotalCoinsCollected = 0;
         GameMaster.Instance.SpecialCoins = 0;
+        GameMaster.Instance.JumpBooster = 0;
+        GameMaster.Instance.RocketBooster = 0;
 
 
         GameMaster.Instance.TotalUpgradePoint = 0;

@@ -4,7 +4,7 @@ public class SetRandomRotation : MonoBehaviour {
 
 	public bool fixedY;
 
-	private Quaternion rotation;
+	private Vector3 rotation;
 	
 	public float m_MaxXRotation = 3f;
 	public float m_MaxYRotation = 7f;
@@ -12,7 +12,7 @@ public class SetRandomRotation : MonoBehaviour {
 	
 	void OnEnable()
 	{
-		rotation = Quaternion.identity;
+		rotation = Vector3.zero;
 		rotation.x = Random.Range(-m_MaxXRotation,m_MaxXRotation);
 		if(!fixedY)
 		{
@@ -20,11 +20,11 @@ public class SetRandomRotation : MonoBehaviour {
 		}
 		else
 		{
-			rotation.y = transform.localRotation.y;
+			rotation.y = transform.localEulerAngles.y;
 		}
 		
 		rotation.z = Random.Range(-m_MaxZRotation,m_MaxZRotation);
 		
-		transform.localRotation = rotation;
+		transform.localEulerAngles = rotation;
 	}
 }

@@ -366,6 +366,7 @@ public class UpgradeManager : MonoBehaviour {
 	}
 	
 	private void SetTxtUpgradePoint(){
+		txtUpgradePointuses.Text = UpgradePointuses.ToString();
 		txtNexUpgradePoint.Text = moneyNeededForNextUpgrade + "$";
 	}
 	

@@ -135,8 +135,9 @@ public class ProgressTests
 		GameObject triangle = Play.Find("Invisible Triangle");
 		Assert.Equal(3, triangle.GetComponent<MeshFilter>().mesh.vertices.Length);
 		Assert.Same(Play.Find("MeshBatchingFix").GetComponent<MeshBatchingFix>().badMats, triangle.GetComponent<MeshRenderer>().sharedMaterials);
-		Quaternion rotation = ObjectPool.instance.GetObjectForType("SolidPlatform", Vector3.zero, true).transform.localRotation;
-		Assert.InRange(rotation.y, 173, 187);
-		Assert.InRange(rotation.x, -3, 3);
+		Assert.Equal(20000, triangle.GetComponent<MeshRenderer>().bounds.size.x);
+		Vector3 tilt = ObjectPool.instance.GetObjectForType("SolidPlatform", Vector3.zero, true).transform.localEulerAngles;
+		Assert.InRange(tilt.y, 173, 187);
+		Assert.InRange((tilt.x + 180) % 360 - 180, -3, 3);
 	}
 }

@@ -56,6 +56,9 @@ public class RunTests
 		Assert.NotNull(Play.Find("NormalSheepDeath(Clone)"));
 		Assert.False(Play.Find("SheepNormal").active);
 		Assert.False(gm.GameStart);
+		Play.Player.position = new Vector3(50, -6, 0);
+		Play.Run("wait 0.05");
+		Assert.Equal(50, Play.Player.position.x);
 		Play.Run("wait 2");
 		Assert.Equal(new[] { 0f, 0f }, new[] { Play.Player.position.x, Play.Player.position.z });
 		Assert.Equal(1000, DayNightManager.Instance.sunParent.position.x);
@@ -230,6 +233,7 @@ public class RunTests
 		Play.Run("wait 0.05", "tap HatPlus");
 		Assert.Equal(900, gm.BasicCoins);
 		Assert.Equal("120$", Play.Find("NextPointPrice").GetComponent<SpriteText>().Text);
+		Assert.Equal("1", Play.Find("UpgradePointsText").GetComponent<SpriteText>().Text);
 		Assert.Equal(27, Play.Movement.maxFallSpeed);
 		Play.Run("tap HatPlus", "tap ShoesPlus", "tap MagnetPlus", "tap CapePlus");
 		Assert.Equal(1000 - 100 - 120 - 144 - 173, gm.BasicCoins);

@@ -117,6 +117,9 @@ public class ScreenTests
 		Assert.False(Play.Find("BuyPopup").active);
 		Assert.Equal(1, Time.timeScale);
 		Assert.Contains("Opened address: https://ads.example/offer", Play.Run("tap AdButton"));
+		Host.Device(RuntimePlatform.IPhonePlayer);
+		Assert.Contains("Opened address: https://ads.example/ios-offer", Play.Run("tap AdButton"));
+		Assert.Contains("Opened address: https://store.example/ios-full-version", Play.Run("tap FullVersionButton", "tap BuyFullVersion"));
 	}
 
 	[Fact]

@@ -85,7 +85,7 @@ namespace UnityEngine
 	{
 		public Vector3[] vertices;
 		public int[] triangles;
-		public Bounds bounds;
+		public Bounds bounds { get; set; }
 	}
 
 	public class MeshFilter : Component
@@ -96,8 +96,18 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public Bounds bounds;
 		public Material[] sharedMaterials;
+
+		// Read-only, as the engine's: the box of its object's mesh, where the object stands.
+		public Bounds bounds
+		{
+			get
+			{
+				MeshFilter filter = GetComponent<MeshFilter>();
+				Bounds local = filter && filter.mesh ? filter.mesh.bounds : new Bounds();
+				return new Bounds(local.center + transform.position, local.size);
+			}
+		}
 	}
 
 	public class MeshRenderer : Renderer

@@ -209,6 +209,14 @@ namespace UnityEngine
 		}
 
 		/// <summary>
+		/// The device the game runs on, until the next Reset.
+		/// </summary>
+		public static void Device(RuntimePlatform platform)
+		{
+			Application.platform = platform;
+		}
+
+		/// <summary>
 		/// The application is suspended, as when the player switches away from it.
 		/// </summary>
 		public static void Suspend()
@@ -233,6 +241,7 @@ namespace UnityEngine
 			touching.Clear();
 			pendingLevel = -1;
 			Quitting = false;
+			Application.platform = RuntimePlatform.Android;
 			Time.timeScale = 1;
 			Time.frameCount = 0;
 			Time.now = 0;
@@ -464,6 +473,12 @@ namespace UnityEngine
 			Routine r = new Routine { owner = owner, body = body };
 			routines.Add(r);
 			Step(r);
+		}
+
+		// Its coroutines stop; what it has invoked stays, as in the engine.
+		internal static void StopCoroutines(MonoBehaviour owner)
+		{
+			routines.RemoveAll(r => r.owner == owner && r.method == null);
 		}
 
 		static void Step(Routine r)

@@ -215,6 +215,11 @@ namespace UnityEngine
 			Host.StartCoroutine(this, routine);
 		}
 
+		public void StopAllCoroutines()
+		{
+			Host.StopCoroutines(this);
+		}
+
 		public static void print(object message)
 		{
 			Debug.Log(message);

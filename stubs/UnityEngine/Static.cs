@@ -32,10 +32,19 @@ namespace UnityEngine
 		public bool isDone { get; internal set; }
 	}
 
+	public enum RuntimePlatform
+	{
+		IPhonePlayer = 8,
+		Android = 11
+	}
+
 	public static class Application
 	{
 		public static int targetFrameRate;
 		public static string persistentDataPath = Environment.CurrentDirectory;
+
+		// The game runs as on an Android device unless the host says otherwise.
+		public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.Android;
 
 		public static int loadedLevel { get; internal set; }
 
