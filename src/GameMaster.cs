@@ -253,8 +253,8 @@ public class GameMaster : MonoBehaviour
 
 		// Generators are gathered once from this object's children, and ResetGame reinitialises
 		// exactly these.
-		generators = ((Component)transform).GetComponentsInChildren<ObjectGenerator>();
-		envGenerators = ((Component)transform).GetComponentsInChildren<EnvironmentGenerator>();
+		generators = GetComponentsInChildren<ObjectGenerator>();
+		envGenerators = GetComponentsInChildren<EnvironmentGenerator>();
 		
 		SaveManager.Instance.LoadGameData();
 		

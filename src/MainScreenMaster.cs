@@ -30,7 +30,7 @@ public class MainScreenMaster : MonoBehaviour
 		// stand after the load. The quit popup starts hidden.
 		SaveManager.Instance.LoadTitleScreenData();
 
-		((Component)quitPopup).gameObject.SetActiveRecursively(false);
+		quitPopup.gameObject.SetActiveRecursively(false);
 		
 		UpdateCharacters();
 	}
@@ -61,7 +61,7 @@ public class MainScreenMaster : MonoBehaviour
 		{
 			quitPopup.SetTitleText("Quit");
 			quitPopup.SetContentText("Would you like to quit?");
-			((Component)quitPopup).gameObject.SetActiveRecursively(true);
+			quitPopup.gameObject.SetActiveRecursively(true);
 		}
 	}
 	

@@ -126,7 +126,7 @@ public class ObjectGenerator : MonoBehaviour {
                                 if (col != null)
                                 {
                                     currentPosition += Vector3.right * lastObjColliderHalfSize;
-                                    lastObjColliderHalfSize = (col as Collider).bounds.size.x * 0.5f;
+                                    lastObjColliderHalfSize = col.bounds.size.x * 0.5f;
                                     currentPosition += Vector3.right * lastObjColliderHalfSize;
                                 }
                                 currentPosition += direction * randEcart;
@@ -187,7 +187,7 @@ public class ObjectGenerator : MonoBehaviour {
                                 if (col != null)
                                 {
                                     currentPosition += Vector3.right * lastObjColliderHalfSize;
-                                    lastObjColliderHalfSize = (col as Collider).bounds.size.x * 0.5f;
+                                    lastObjColliderHalfSize = col.bounds.size.x * 0.5f;
                                     currentPosition += Vector3.right * lastObjColliderHalfSize;
                                 }
                                 currentPosition += direction * randEcart;
