@@ -90,9 +90,7 @@ public class EnvironmentGenerator : MonoBehaviour {
 		objectPosition.y = so.SpawnPosition.y + Random.Range(so.offsetMinY,so.offsetMaxY);
 		objectPosition.z = so.SpawnPosition.z + Random.Range(so.offsetMinZ,so.offsetMaxZ);
 
-		Vector3 spawnedPosition = new Vector3(objectPosition.x,objectPosition.y,objectPosition.z);
-		GameObject obj;
-		obj = ObjectPool.instance.GetObjectForType(so.objectPrefabs[ind].name, spawnedPosition,true);
+		GameObject obj = ObjectPool.instance.GetObjectForType(so.objectPrefabs[ind].name, objectPosition,true);
 		
 		if(obj != null)
 		{
@@ -100,7 +98,7 @@ public class EnvironmentGenerator : MonoBehaviour {
 			obj.name = so.objectPrefabs[ind].name;
 			obj.transform.parent = this.gameObject.transform;
 			//Set the last position of our spawned object
-			so.LastObjectPos = spawnedPosition;
+			so.LastObjectPos = objectPosition;
 		}
 	}
 
@@ -111,7 +109,6 @@ public class EnvironmentGenerator : MonoBehaviour {
 	{
 		foreach(SpawnableObject so in spawnableObjects)
 		{
-			so.LastObjectPos = Vector3.zero;
 			so.LastObjectPos = so.SpawnPosition;		
 		}
 

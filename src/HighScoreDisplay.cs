@@ -127,8 +127,7 @@ public class HighScoreDisplay : MonoBehaviour {
 		
 		scrollPosition = GUI.BeginScrollView(new Rect(x,y,width,height), scrollPosition, new Rect(0, 0, width-20, height*20));
 		
-		List<Score> list = new List<Score>();
-		list = HighscoreTools.getDataScoreTransform(hs.sResultPostReturn,5);
+		List<Score> list = HighscoreTools.getDataScoreTransform(hs.sResultPostReturn,5);
 		
 		innertext = "";
 		foreach(Score item in list){

@@ -242,7 +242,7 @@ public class SheepController : MonoBehaviour {
 				trampoBonus += 10;
 			}
 		
-			jumpHeight = Mathf.Min(platform.maxHeight,Mathf.Max(new float[] {bouncingNormalForce +  platform.increaseHeigthSpeed * bounce}));
+			jumpHeight = Mathf.Min(platform.maxHeight,bouncingNormalForce +  platform.increaseHeigthSpeed * bounce);
 			
 			if(bounce >= maxBounce)
 			{

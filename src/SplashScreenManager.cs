@@ -83,7 +83,7 @@ public class SplashScreenManager : MonoBehaviour {
             if (i < 1)
             {
                 i += Time.deltaTime * rate;
-                secondSplashMat.color = Color.Lerp(colorEnd, colorStart, i); ;
+                secondSplashMat.color = Color.Lerp(colorEnd, colorStart, i);
             }
 
             if (secondSplashMat.color == colorStart)
