@@ -17,10 +17,10 @@ public class CameraFollow : MonoBehaviour {
     Vector3 m_NextPostion = Vector3.zero;
     State mCurState;
 
-    float DistPrecedent;
+    float m_TargetHeight;
     float mRatioZoom, mRatioZ;
 
-    float tempval;
+    float m_HeightAtMaxZoom;
 
     void Awake()
     {
@@ -35,7 +35,7 @@ public class CameraFollow : MonoBehaviour {
             mCachedTR.position = m_CameraPositionStart;
             m_LerpPostion = m_CameraPositionStart;
             mCachedTR.rotation = Quaternion.identity;
-            DistPrecedent = Vector3.Distance(new Vector3(mTarget.transform.position.x, m_CameraPosition.y, mTarget.transform.position.z), mTarget.transform.position);
+            m_TargetHeight = Vector3.Distance(new Vector3(mTarget.transform.position.x, m_CameraPosition.y, mTarget.transform.position.z), mTarget.transform.position);
             mRatioZoom = (m_CameraPositionMax.y - m_CameraPositionStart.y) / (Mathf.Abs(m_CameraPositionMax.z) - Mathf.Abs(m_CameraPositionStart.z));
             mRatioZ = (Mathf.Abs(m_CameraPositionMax.z) - Mathf.Abs(m_CameraPosition.z)) / (Mathf.Abs(m_CameraPositionMax.y) - Mathf.Abs(m_CameraPosition.y));
             m_TimerBackStartCam = 0.1f;
@@ -87,23 +87,23 @@ public class CameraFollow : MonoBehaviour {
     {
         m_NextPostion = mCachedTR.position;
         m_NextPostion.x = mTarget.transform.position.x;
-        DistPrecedent = Vector3.Distance(new Vector3(mTarget.transform.position.x, m_CameraPosition.y, mTarget.transform.position.z), mTarget.transform.position);
-        if (DistPrecedent > m_HeightStartZoom)
+        m_TargetHeight = Vector3.Distance(new Vector3(mTarget.transform.position.x, m_CameraPosition.y, mTarget.transform.position.z), mTarget.transform.position);
+        if (m_TargetHeight > m_HeightStartZoom)
         {
             if (mTarget.transform.position.y > m_CameraPosition.y)
             {
-                m_NextPostion.z = m_CameraPosition.z - (DistPrecedent - m_HeightStartZoom) * mRatioZ;
-                m_NextPostion.y = m_CameraPosition.y + (DistPrecedent - m_HeightStartZoom) * mRatioZ * mRatioZoom;
+                m_NextPostion.z = m_CameraPosition.z - (m_TargetHeight - m_HeightStartZoom) * mRatioZ;
+                m_NextPostion.y = m_CameraPosition.y + (m_TargetHeight - m_HeightStartZoom) * mRatioZ * mRatioZoom;
             }
         }
         if (m_NextPostion.z < m_CameraPositionMax.z)
         {
             m_NextPostion.z = m_CameraPositionMax.z;
-            m_NextPostion.y = tempval;
+            m_NextPostion.y = m_HeightAtMaxZoom;
         }
         else
         {
-            tempval = m_NextPostion.y;
+            m_HeightAtMaxZoom = m_NextPostion.y;
         }
         m_LerpPostion.x = Mathf.Lerp(transform.position.x, m_NextPostion.x = m_NextPostion.x+m_CameraPosition.x, m_Smoothing * Time.deltaTime);
         m_LerpPostion.y = Mathf.Lerp(transform.position.y, m_NextPostion.y, m_Smoothing * Time.deltaTime);

@@ -31,7 +31,7 @@ public class FacebookAPI : MonoBehaviour
 	readonly string m_LinkName = "Holy Sheep";
 	readonly string m_Caption = "Holy Sheep is an interesting twist on the platformer genre. Instead of jumping, you actually scroll the world under your character's feet as he jumps for you! How crazy is that!";
 	readonly string m_Caption2 = "Hey! try to beat me in the race to god's awesome party! I'm currently at ";
-	int i_Try;
+	int m_Tries;
 
     public static FacebookAPI Instance
     {
@@ -69,15 +69,15 @@ public class FacebookAPI : MonoBehaviour
 		{
 			// Each frame counts as one try. Once the limit is reached, the pending post is dropped
 			// and the counter is reset.
-			if(i_Try <100000)
+			if(m_Tries <100000)
 			{
 				PostScoreUpMessageONLOG();
-				i_Try++;
+				m_Tries++;
 			}
 			else
 			{
 				bHaveToPost = false;
-				i_Try = 0;
+				m_Tries = 0;
 			}
 		}
 	}
@@ -146,7 +146,7 @@ public class FacebookAPI : MonoBehaviour
 			bHaveToPost = false;
 			m_MessagePosted = true;
 			// The try count is reset, so a later login wait starts again from zero.
-			i_Try = 0;
+			m_Tries = 0;
 		}
 	}
 

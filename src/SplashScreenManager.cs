@@ -22,7 +22,7 @@ public class SplashScreenManager : MonoBehaviour {
 
     private float time;
 
-    private float i = 0;
+    private float lerpProgress = 0;
 
     private float rate;
 
@@ -64,10 +64,10 @@ public class SplashScreenManager : MonoBehaviour {
         {
             Debug.Log("Skipping first mat");
             rate = 1.0f / lerpTime;
-            if (i < 1)
+            if (lerpProgress < 1)
             {
-                i += Time.deltaTime * rate;
-                firstSplashMat.color = Color.Lerp(colorStart, colorEnd, i);
+                lerpProgress += Time.deltaTime * rate;
+                firstSplashMat.color = Color.Lerp(colorStart, colorEnd, lerpProgress);
             }
 
             if (firstSplashMat.color == colorEnd && firstMatDone == false)
@@ -80,16 +80,16 @@ public class SplashScreenManager : MonoBehaviour {
         if (firstSplashDone == true && secondSplashDone == false)
         {
             rate = 1.0f / lerpTime;
-            if (i < 1)
+            if (lerpProgress < 1)
             {
-                i += Time.deltaTime * rate;
-                secondSplashMat.color = Color.Lerp(colorEnd, colorStart, i);
+                lerpProgress += Time.deltaTime * rate;
+                secondSplashMat.color = Color.Lerp(colorEnd, colorStart, lerpProgress);
             }
 
             if (secondSplashMat.color == colorStart)
             {
                 
-                i = 0;
+                lerpProgress = 0;
                 rate = 0;
                 time = waitTimer;
                 secondSplashDone = true;
@@ -115,7 +115,7 @@ public class SplashScreenManager : MonoBehaviour {
 
     private void SetFirstSplashDone()
     {
-        i = 0;
+        lerpProgress = 0;
         rate = 0;
         firstSplashDone = true;
     }
