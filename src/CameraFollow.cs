@@ -105,7 +105,7 @@ public class CameraFollow : MonoBehaviour {
         {
             m_HeightAtMaxZoom = m_NextPostion.y;
         }
-        m_LerpPostion.x = Mathf.Lerp(transform.position.x, m_NextPostion.x = m_NextPostion.x+m_CameraPosition.x, m_Smoothing * Time.deltaTime);
+        m_LerpPostion.x = Mathf.Lerp(transform.position.x, m_NextPostion.x+m_CameraPosition.x, m_Smoothing * Time.deltaTime);
         m_LerpPostion.y = Mathf.Lerp(transform.position.y, m_NextPostion.y, m_Smoothing * Time.deltaTime);
         m_LerpPostion.z = Mathf.Lerp(transform.position.z, m_NextPostion.z, m_Smoothing * Time.deltaTime);
     }
@@ -115,7 +115,7 @@ public class CameraFollow : MonoBehaviour {
         State result = State.START;
         Vector3 lastPos = new Vector3(m_CameraPosition.x + mTarget.transform.position.x, m_CameraPosition.y, m_CameraPosition.z);
         Vector3 direction = (lastPos - m_CameraPositionStart).normalized;
-        mCachedTR.Translate((direction) * Time.deltaTime * m_SpeedZoomCamStart);
+        mCachedTR.Translate(direction * Time.deltaTime * m_SpeedZoomCamStart);
         if (mCachedTR.position.x > lastPos.x)
         {
             mCachedTR.position = lastPos;
