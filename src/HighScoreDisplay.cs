@@ -131,7 +131,7 @@ public class HighScoreDisplay : MonoBehaviour {
 		
 		innertext = "";
 		foreach(Score item in list){
-			innertext += "\t\t" + item.position.ToString() + "\t\t" + item.pseudoname.ToString() + "\t\t" + item.mode.ToString() + "\t\t" + item.score.ToString() + "\t\t" + item.date.ToString() + "\n";
+			innertext += "\t\t" + item.position.ToString() + "\t\t" + item.pseudoname + "\t\t" + item.mode + "\t\t" + item.score.ToString() + "\t\t" + item.date + "\n";
 		}
 		
 		innertext = GUI.TextArea(new Rect(5,5,width-20,height*20), innertext );
